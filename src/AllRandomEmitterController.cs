@@ -22,6 +22,9 @@ public class AllRandomEmitterController : RandomEmitterController
 		{
 			maxRand += data.emitNum;
 		}
+
+		currentMinEmissionDuration = minEmissionDuration;
+		currentMaxEmissionDuration = maxEmissionDuration;
 	}
 
 	EmissionData[] GetAvailableEmissions()

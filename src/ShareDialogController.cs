@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.IO;
 
 /// <summary>
 /// Preview dialog for a screenshot, with an optional score overlay, a zoom toggle and posting to
@@ -344,6 +345,15 @@ public class ShareDialogController : MonoBehaviour
 
     public void SaveToFile()
     {
+        MakeShareImage(_SaveToFile);
+    }
+
+    public void _SaveToFile()
+    {
+        string path = Application.persistentDataPath + "/screenshot_saved.png";
+        File.WriteAllBytes(path, shareImage.EncodeToPNG());
+        Debug.Log("saved: " + path);
+        OnPost();
     }
 
     public void ResetAction()
@@ -390,10 +400,14 @@ public class ShareDialogController : MonoBehaviour
 
     private void HideMenu()
     {
+        action.gameObject.SetActive(false);
+        closeButton.gameObject.SetActive(false);
     }
 
     private void ShowMenu()
     {
+        action.gameObject.SetActive(true);
+        closeButton.gameObject.SetActive(true);
     }
 
     public void SetScore(int[] scores)

@@ -36,7 +36,7 @@ public class SimpleDialogController : AutoHideMenuController
 	
 	}
 
-    void Show(string message, int buttonNum, OnClosedFunc callback)
+    public void Show(string message, int buttonNum, OnClosedFunc callback)
     {
         messageLabel.text = message;
         this.buttonNum = buttonNum;
