@@ -157,7 +157,12 @@ namespace UnityEngine
 
 		internal static void Resume(Routine routine)
 		{
-			if (!routine.body.MoveNext()) return;
+			try {
+				if (!routine.body.MoveNext()) return;
+			} catch (Exception e) {
+				Debug.Log(e);
+				return;
+			}
 			routine.frame = frameCount;
 			routine.wait = routine.body.Current;
 			var seconds = routine.wait as WaitForSeconds;
