@@ -175,14 +175,6 @@ namespace UnityEngine
 			}
 			if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.objects) {
-				if (go.name == name && go.activeInHierarchy) return go;
-			}
-			return null;
-		}
 	}
 
 	public class Component : Object
