@@ -28,7 +28,7 @@ public static class Host
 				case "touch": Engine.Touch(float.Parse(words[1]), float.Parse(words[2])); break;
 				case "send": Find(words[1]).SendMessage(words[2], words.Length > 3 ? Argument(rest) : null); break;
 				case "type": Find(words[1]).GetComponent<UIInput>().value = rest; break;
-				case "dump": foreach (GameObject root in Objects().Where(go => go.transform.parent == null)) Dump(root, ""); break;
+				case "dump": foreach (GameObject root in Engine.Roots()) if (root != Scenes.assets) Dump(root, ""); break;
 				default: if (!words[0].StartsWith("#")) Console.WriteLine("unknown command: " + line); break;
 			}
 		} catch (Exception e) {

@@ -107,9 +107,10 @@ public static class Scenes
 		emitter.maxX = 3f;
 		emitter.minSpeedY = 8f;
 		emitter.maxSpeedY = 12f;
+		var catalogue = HanabiData.GetAllHanabiData();
 		var emissions = new EmissionData[3];
 		for (int i = 0; i < emissions.Length; i++) {
-			emissions[i] = HanabiData.GetAllHanabiData()[i].GetEmissionData();
+			emissions[i] = catalogue[i].GetEmissionData();
 			emissions[i].emitNum = 3 - i;
 		}
 		var field = emitter.GetType().GetField("emissionDatas");
