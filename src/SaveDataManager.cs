@@ -4,7 +4,7 @@ using System.IO;
 
 /// <summary>
 /// Saved data in one text file under persistentDataPath, one "section.key=value" line each. Every
-/// SaveInt writes the file at once.
+/// SaveInt writes the file at once; SceneController.Init reads it.
 /// </summary>
 public class SaveDataManager
 {
@@ -19,7 +19,6 @@ public class SaveDataManager
 			if ( instance == null )
 			{
 				instance = new SaveDataManager();
-				instance.Load();
 			}
 			return instance;
 		}
