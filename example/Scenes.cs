@@ -127,7 +127,7 @@ public static class Scenes
 	{
 		ShareDialogController dialog = Node<ShareDialogController>("ShareDialog");
 		dialog.gameObject.SetActive(false);
-		dialog.gameObject.AddComponent<UIWidget>().height = 2880;
+		dialog.gameObject.AddComponent<UIWidget>().height = 1200;
 		dialog.gameObject.AddComponent<TweenAlpha>();
 		dialog.controller = game;
 		dialog.screenshot = Node<UITexture>("Screenshot", dialog.gameObject);

@@ -392,7 +392,7 @@ public class ShareDialogController : MonoBehaviour
 
     public bool IsZoomedIn()
     {
-        if (screenshot.gameObject.transform.localScale.x > 1.0f) {
+        if (screenshot.gameObject.transform.localScale.x != 1.0f) {
             return true;
         }
         return false;

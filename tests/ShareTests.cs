@@ -42,7 +42,7 @@ public class ShareTests : HostTest
 		Run("load Game", "send Thumbnail OnClick", "frames 1", "send ShareDialog ZoomOutScreenShot", "send ShareDialog ZoomInScreenShot", "frames 10");
 		Assert.False(Active("Action") || Active("CloseButton"));
 		Run("send ShareDialog ZoomOutScreenShot", "frames 30");
-		Assert.Equal(1.2f, Get<Transform>("Screenshot").localScale.x, 3);
+		Assert.Equal(0.5f, Get<Transform>("Screenshot").localScale.x, 3);
 		Run("send ShareDialog ZoomOutScreenShot", "frames 10", "send ShareDialog ZoomInScreenShot", "frames 30");
 		Assert.Equal(1f, Get<Transform>("Screenshot").localScale.x, 3);
 		Assert.True(Active("Action") && Active("CloseButton"));
