@@ -1,5 +1,5 @@
 // The host: plays Unity's part for the game's scripts. It registers the placeholder assets and the
-// scene builders, loads Title, then runs the commands of shared/JOBS.md from standard input.
+// scene builders, loads Title, then runs the commands that the README lists, read from standard input.
 using System;
 using System.Collections.Generic;
 using System.Linq;
