@@ -65,8 +65,7 @@ public class RandomEmitterController : EmitterController
 	public override void AfterEmit ()
 	{
 		// For example, average 0.5 with a range of 0.2 to 0.6 gives a wait of 0.7 to 1.1 s.
-		float nextDuration = avgEmissionDuration + Random.Range( currentMinEmissionDuration, currentMaxEmissionDuration );
-		emissionDuration = nextDuration;
+		emissionDuration = avgEmissionDuration + Random.Range( currentMinEmissionDuration, currentMaxEmissionDuration );
 	}
 
 	protected override void AfterUpdate()

@@ -299,10 +299,8 @@ public class ShareDialogController : MonoBehaviour
 
     public void _ShareOnFacebook()
     {
-        Texture2D texture = shareImage;
-
         // The dialog closes through OnPost once the post reports back.
-        FacebookManager.Instance.PostScreehShot(facebookLabel.text, texture, OnPost);
+        FacebookManager.Instance.PostScreehShot(facebookLabel.text, shareImage, OnPost);
     }
 
     public void ShowTwitterInput()
@@ -321,8 +319,7 @@ public class ShareDialogController : MonoBehaviour
         UIInput input = twitterAction.gameObject.GetComponentInChildren<UIInput>();
         input.defaultText = "Input message";
         if (shareScore.scoreRank != null) {
-            string text = LocalizationManager.Instance.Localize("TwitterDefaultMessage");
-            twitterLabel.text = string.Format(text, shareScore.scoreRank.totalScore, shareScore.scoreRank.rank);
+            twitterLabel.text = string.Format(LocalizationManager.Instance.Localize("TwitterDefaultMessage"), shareScore.scoreRank.totalScore, shareScore.scoreRank.rank);
             input.value = twitterLabel.text;
         }
     }
@@ -334,9 +331,7 @@ public class ShareDialogController : MonoBehaviour
 
     public void _ShareOnTwitter()
     {
-        Texture2D texture = shareImage;
-
-        TwitterManager.Instance.PostScreehShot(twitterLabel.text, texture, OnPost);
+        TwitterManager.Instance.PostScreehShot(twitterLabel.text, shareImage, OnPost);
 
         // Unlike Facebook, the dialog closes right after the post is started. OnPost can then run
         // Hide again.

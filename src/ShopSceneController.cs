@@ -112,8 +112,7 @@ public class ShopSceneController : SceneController
 
     public int GetMyPoint()
     {
-        int point = SaveDataManager.Instance.GetInt("Point", "value");
-        return point;
+        return SaveDataManager.Instance.GetInt("Point", "value");
     }
 
     public void SetMyPoint(int point)

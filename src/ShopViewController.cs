@@ -111,8 +111,7 @@ public class ShopViewController : MonoBehaviour
 
         foreach (GoogleProductTemplate product in products) {
             Debug.Log ("product: " + product);
-            GameObject prefab = shopItemCellPrefab;
-            GameObject instance = (GameObject) Instantiate (prefab);
+            GameObject instance = (GameObject) Instantiate (shopItemCellPrefab);
             Debug.Log ("instance: " + instance);
             ShopItemCellController cell = instance.GetComponent<ShopItemCellController>();
             Debug.Log ("controller: " + cell);
@@ -141,8 +140,7 @@ public class ShopViewController : MonoBehaviour
         }
 
         foreach (HanabiData product in products) {
-            GameObject prefab = shopItemCellPrefab;
-            GameObject instance = (GameObject) Instantiate (prefab);
+            GameObject instance = (GameObject) Instantiate (shopItemCellPrefab);
             ShopItemCellController cell = instance.GetComponent<ShopItemCellController>();
             cell.controller = controller;
             cell.SetProduct(product);

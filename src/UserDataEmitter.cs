@@ -65,9 +65,7 @@ public class UserDataEmitter : EmitterController
 		EmissionData[] ret = new EmissionData[dataList.Count];
 		for ( int i = 0; i < dataList.Count; i ++ )
 		{
-			HanabiData data = dataList[i];
-			EmissionData emission = data.GetEmissionData ();
-			ret[i] = emission;
+			ret[i] = dataList[i].GetEmissionData ();
 		}
 		return ret;
 	}

@@ -32,9 +32,7 @@ public class UserDataRandomEmitterController : RandomEmitterController
 		EmissionData[] ret = new EmissionData[dataList.Count];
 		for ( int i = 0; i < dataList.Count; i ++ )
 		{
-			HanabiData data = dataList[i];
-			EmissionData emission = data.GetEmissionData ();
-			ret[i] = emission;
+			ret[i] = dataList[i].GetEmissionData ();
 		}
 		return ret;
 	}
