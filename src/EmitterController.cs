@@ -28,7 +28,7 @@ public class EmitterController : InGameBehaviour
 
 	void Awake() 
 	{
-		controller = GameObject.FindObjectOfType<GameSceneController>();
+		controller = FindObjectOfType<GameSceneController>();
 	}
 
 	// Use this for initialization
@@ -75,7 +75,7 @@ public class EmitterController : InGameBehaviour
 
 	protected virtual GameObject GetNextEmission()
 	{
-		return fireworkPrefab.gameObject;
+		return fireworkPrefab;
 	}
 
 	public void Emit( GameObject fireworkPrefab, bool isAutoExplode=false, bool isNoChain=false )

@@ -284,7 +284,7 @@ public class ShareDialogController : MonoBehaviour
     public void OnPost()
     {
         // Restores the unzoomed scale and offset, and clears isSharing so zooming works again.
-        screenshot.gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        screenshot.gameObject.transform.localScale = Vector3.one;
         screenshot.gameObject.transform.localPosition = new Vector3(screenshot.gameObject.transform.localPosition.x, screenshotY, screenshot.gameObject.transform.localPosition.z);
 
         isSharing = false;

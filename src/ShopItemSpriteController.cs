@@ -112,15 +112,15 @@ public class ShopItemSpriteController : MonoBehaviour
         // An SKU not listed here keeps the previous iconType. Both billing icons are drawn white.
         switch (product.SKU) {
             case "jp.quarotix.fireworks.item.1":   //googlePlay remove ad
-                iconType = ShopItemSpriteController.IconType.ICON_TYPE_REMOVE_AD;
+                iconType = IconType.ICON_TYPE_REMOVE_AD;
                 break;
             case "jp.quarotix.fireworks.item.2":   //googlePlay unlock allhanabi
-                iconType = ShopItemSpriteController.IconType.ICON_TYPE_UNLOCK_ALL_HANABI;
+                iconType = IconType.ICON_TYPE_UNLOCK_ALL_HANABI;
                 break;
             default:    //non reachable
                 break;
         }
-        iconColors = new Color[] { ShopItemSpriteController.IconColor.ICON_COLOR_WHITE };
+        iconColors = new Color[] { IconColor.ICON_COLOR_WHITE };
         SwitchSprite();
     }
 

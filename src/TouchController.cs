@@ -71,7 +71,7 @@ public class TouchController: InGameBehaviour
 		Debug.Log("touch screen: " + touchOnScreen);
 		Debug.Log("touch world: "  + position);
 				
-		GameObject exploded = (GameObject)FireworkController.Instantiate(explodePrefab.gameObject);
+		GameObject exploded = (GameObject)Instantiate(explodePrefab.gameObject);
 		FireworkController firework = exploded.GetComponent<FireworkController>();
 		
 		// Scales x and y onto the z = 0 plane. With the camera at z = -10 and the point at z = 0,
