@@ -172,8 +172,8 @@ public class ShareDialogController : MonoBehaviour
         // Opening from a thumbnail always offers the score toggle. shareScore.Show does nothing
         // until a score has been set.
         toggleShareScoreButton.gameObject.SetActive(true);
-        UILabel text = toggleShareScoreButton.gameObject.GetComponent<UILabel>();
-        text.text = "Score:ON";
+        UILabel label = toggleShareScoreButton.gameObject.GetComponent<UILabel>();
+        label.text = "Score:ON";
         shareScore.Show();
         Show(thumbnail.GetTexture());
     }
@@ -416,12 +416,12 @@ public class ShareDialogController : MonoBehaviour
         toggleShareScoreButton.gameObject.SetActive(true);
         if (shareScore.gameObject.activeSelf) {
             shareScore.Hide();
-            UILabel text = toggleShareScoreButton.gameObject.GetComponent<UILabel>();
-            text.text = "Score:OFF";
+            UILabel label = toggleShareScoreButton.gameObject.GetComponent<UILabel>();
+            label.text = "Score:OFF";
         } else {
             shareScore.Show();
-            UILabel text = toggleShareScoreButton.gameObject.GetComponent<UILabel>();
-            text.text = "Score:ON";
+            UILabel label = toggleShareScoreButton.gameObject.GetComponent<UILabel>();
+            label.text = "Score:ON";
         }
     }
 
